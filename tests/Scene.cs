@@ -1,0 +1,29 @@
+using System.Linq;
+using UnityEngine;
+
+/// <summary>The example's game scene, loaded afresh for a test.</summary>
+static class Scene
+{
+	public static GameCtrl Ctrl => GameScene.controller.GetComponent<GameCtrl>();
+	public static ButtonsCtrl Buttons => GameScene.controller.GetComponent<ButtonsCtrl>();
+	public static string Active => string.Join(",", GameScene.panels.Where(p => p.activeSelf).Select(p => p.name));
+	public static string Label(string name) => GameScene.uiRoot.GetComponentsInChildren(typeof(UILabel)).Cast<UILabel>().First(l => l.gameObject.name == name).text;
+
+	public static void Load(int mainMenu)
+	{
+		Engine.Reset();
+		GooglePlayManager.achievements.Clear();
+		GoogleAnalytics.screens.Clear();
+		AndroidRateUsPopUp.shown = 0;
+		Engine.RegisterLevel(1, GameScene.Build);
+		PlayerPrefs.SetInt("mainMenu", mainMenu);
+		Engine.LoadLevel(1);
+		Engine.Run(2);
+	}
+
+	public static void Press(string button, float seconds = 0.5f)
+	{
+		GameScene.Press(button);
+		Engine.Run(seconds);
+	}
+}
