@@ -98,15 +98,17 @@ public static class GameScene
 
 		googlePlay = Obj("GooglePlay");
 		googlePlay.AddComponent<GooglePlayCtrl>();
-		googlePlay.AddComponent<NotificationsBartyRun>();
+		googlePlay.AddComponent<NotificationsBartyRun>().buttonsCtrl = controller;
 		achievements.playService = buttons.googlePlayCtrl = googlePlay;
 		adMob = Obj("AdMob");
 		AndroidGoogleAdsBartyRun ads = adMob.AddComponent<AndroidGoogleAdsBartyRun>();
+		adMob.AddComponent<FullScreenAdsCtrl>();
 		ads.menuContianer = buttons.mainMenuContainer;
 		ads.pauseContainer = buttons.pauseContainer;
 		ads.gameOverContainer = buttons.gameOverContainer;
 		buttons.adMobCtrl = adMob;
 		googleIAP = Obj("GoogleIAP");
+		googleIAP.AddComponent<GoogleIAPCtrl>();
 		buttons.inputCtrl = Obj("Input");
 		buttons.inputCtrl.AddComponent<InputCtrl>();
 		buttons.tutorialCtrl = Obj("Tutorial");
@@ -247,7 +249,7 @@ public static class Program
 			Engine.Run(2);
 			Console.WriteLine("== " + button);
 			GameScene.Show();
-			if (Engine.hasQuit) break;
+			if (Engine.hasQuit) { Console.WriteLine("== the game quit"); break; }
 		}
 	}
 }

@@ -213,11 +213,10 @@ namespace UnityEngine
 			levels[index]();
 		}
 
-		/// <summary>A new start for a test: no objects, time at zero, prefs and input cleared.</summary>
+		/// <summary>A new start for a test: no objects, not even those kept across loads, time at zero, prefs and input cleared.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject g in objects.ToArray())
-				if (!g.transform.root.gameObject.Kept) Kill(g);
+			foreach (GameObject g in objects.ToArray()) Kill(g);
 			routines.Clear(); invokes.Clear(); doomed.Clear(); loads.Clear(); Physics.touching.Clear();
 			Time.time = 0; hasQuit = false;
 			PlayerPrefs.DeleteAll();

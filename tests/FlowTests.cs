@@ -137,4 +137,15 @@ public class FlowTests
 		Assert.False(Object.FindObjectOfType<InputCtrl>().isBlocked);
 		Assert.True(GameScene.player.GetComponent<Rigidbody>().velocity.x > 0);
 	}
+
+	[Fact]
+	public void BackKeyShowsTheAdAndQuits()
+	{
+		Scene.Load(1);
+		GameScene.adMob.SendMessage("CachePauseGameOver");
+		Scene.Press("Back");
+		Assert.Equal(1, SA_Singleton<AndroidAdMobController>.instance.interstitialsShown);
+		Assert.True(Engine.hasQuit);
+		Assert.DoesNotContain(Debug.messages, m => m.Contains("has no receiver"));
+	}
 }

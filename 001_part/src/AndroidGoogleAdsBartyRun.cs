@@ -45,6 +45,7 @@ public class AndroidGoogleAdsBartyRun : MonoBehaviour
 		// been saved as 1.
 		noAds = PlayerPrefs.GetInt("noAds");
 		if(noAds != 1) {
+			CreateBannerTopRight();
 			CreateBannerLowerCenter();
 		}
 	}
@@ -77,7 +78,7 @@ public class AndroidGoogleAdsBartyRun : MonoBehaviour
 	void CreateBannerLowerCenter(){
 		if(!hasCreatedSB) {
 			if(pauseContainer.activeSelf || gameOverContainer.activeSelf) {
-				hasCreatedTR = true;
+				hasCreatedSB = true;
 				banner2 = SA_Singleton<AndroidAdMobController>.instance.CreateAdBanner( TextAnchor.LowerCenter , GADBannerSize.BANNER );
 				// The banner stays hidden after loading until B2Show turns it on.
 				banner2.ShowOnLoad = false;
