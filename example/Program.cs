@@ -186,6 +186,7 @@ public static class GameScene
 		ptText.AddComponent<TextMesh>();
 		ptText.AddComponent<z_textCtrl>();
 		GameObject coinFx = Engine.Prefab(Obj("CoinFX"));
+		coinFx.AddComponent<SpriteRenderer>();
 		GameObject coins = Obj("CoinGroup", null, "Untagged", 6, 1);
 		coins.AddComponent<CoinGrpCtrl>();
 		for (int i = 0; i < 3; i++)

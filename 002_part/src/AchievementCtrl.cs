@@ -93,9 +93,9 @@ public class AchievementCtrl : MonoBehaviour {
 		
 		PlayerPrefs.SetInt("TotalPlayCount", totalPlay + 1);
 		
-		// Milestones are tested against the count read before this call's increment, so case 3
-		// fires on the call that stores 4.
-		int totalUpdatedPlay = totalPlay;
+		// Milestones are tested against the count this call stores, so case 3 fires on the third
+		// play.
+		int totalUpdatedPlay = totalPlay + 1;
 		
 		switch (totalUpdatedPlay) {
 			case 3:

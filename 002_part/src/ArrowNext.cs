@@ -419,7 +419,7 @@ public class ArrowNext : MonoBehaviour {
 			}
 		}
 		else if ((currGold > itemCost) && (itemType == "devilFruits")) {
-			PlayerPrefs.SetInt("CurrentGold", (int)(currGold + itemCost));
+			PlayerPrefs.SetInt("CurrentGold", (int)(currGold - itemCost));
 			
 			int fruitsCount = PlayerPrefs.GetInt("devilFruits");
 			// Each purchase adds 5 fruits; a missing key counts as 0.
@@ -429,7 +429,7 @@ public class ArrowNext : MonoBehaviour {
 			notificationCtrl.SendMessage("displayFeedback", "Received 5 Devil's Fruits");
 		}
 		else if ((currGold > itemCost) && (itemType == "bouncyBanana")) {
-			PlayerPrefs.SetInt("CurrentGold", (int)(currGold + itemCost));
+			PlayerPrefs.SetInt("CurrentGold", (int)(currGold - itemCost));
 			
 			// Fixed at level 1 rather than incremented.
 			PlayerPrefs.SetInt("bouncyBananaLvl", 1);
@@ -437,8 +437,8 @@ public class ArrowNext : MonoBehaviour {
 			notificationCtrl.SendMessage("displayFeedback", "Bounce enabled");
 			
 		}
-		else if (currGold != itemCost && itemType != "moneyItem"){
-			PlayerPrefs.SetInt("CurrentGold", (int)(currGold + itemCost));
+		else if (currGold > itemCost && itemType != "moneyItem"){
+			PlayerPrefs.SetInt("CurrentGold", (int)(currGold - itemCost));
 			
 			currLvl = PlayerPrefs.GetInt(itemLvlName);
 			

@@ -37,11 +37,11 @@ public class CoinCtrl : MonoBehaviour
 		barty = GameObject.FindGameObjectWithTag("Player");
 		powerUpCtrl = (BartyPowerUpCtrl)barty.GetComponent(typeof(BartyPowerUpCtrl));
 		initPos = transform.position;
+		initRootPos = transform.root.position;
 	}
 
 	/// <summary>
-	/// Restores the spawn positions for pooled reuse; initRootPos is never assigned here, so the
-	/// root goes to the zero vector.
+	/// Restores the spawn positions, of the coin and of its group's root, for pooled reuse.
 	/// </summary>
 	public virtual void OnDespawned()
 	{
@@ -75,6 +75,7 @@ public class CoinCtrl : MonoBehaviour
 	{
 		// A zero-second wait still defers the effects to the next frame.
 		yield return new WaitForSeconds(0);
+		GameCtrl.goldCount = GameCtrl.goldCount + 1;
 		GameObject newWordObj;
 		newWordObj = (GameObject)Instantiate(ptText);
 		newWordObj.GetComponent<FlyingObjectCtrl>().Init(transform.position);
