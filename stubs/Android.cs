@@ -151,8 +151,11 @@ public class AndroidInAppPurchaseManager : EventDispatcher
 		dispatch("on_billing_setup_finished", new BillingResult(null, true, "Billing service connected"));
 	public void retrieveProducDetails() =>
 		dispatch("on_retrieve_produc_finished", new BillingResult(null, true, "Products retrieved"));
-	public void purchase(string SKU) =>
-		dispatch("on_product_purchased", new BillingResult(SKU, inventory.owned.Contains(SKU), inventory.owned.Contains(SKU) ? "Paid" : "Not paid"));
+	public void purchase(string SKU)
+	{
+		bool paid = inventory.IsProductPurchased(SKU);
+		dispatch("on_product_purchased", new BillingResult(SKU, paid, paid ? "Paid" : "Not paid"));
+	}
 	public void consume(string SKU) =>
 		dispatch("on_product_consumed", new BillingResult(SKU, inventory.owned.Remove(SKU), "Consumed"));
 

@@ -23,7 +23,7 @@ namespace PathologicalGames
 
 	public class SpawnPool
 	{
-		List<Transform> spawned = new List<Transform>(), idle = new List<Transform>();
+		List<Transform> idle = new List<Transform>();
 		Dictionary<Transform, Transform> prefabOf = new Dictionary<Transform, Transform>();
 
 		/// <summary>The pool registers itself under its name.</summary>
@@ -34,7 +34,6 @@ namespace PathologicalGames
 			Transform t = idle.FirstOrDefault(i => i && prefabOf[i] == prefab);
 			if (t) { idle.Remove(t); t.gameObject.SetActive(true); t.position = pos; }
 			else prefabOf[t = (Transform)Object.Instantiate(prefab, pos, rot)] = prefab;
-			spawned.Add(t);
 			return t;
 		}
 
@@ -43,7 +42,6 @@ namespace PathologicalGames
 		{
 			foreach (GameObject g in instance.gameObject.Tree(true)) Engine.Send(g, "OnDespawned", null, false);
 			instance.gameObject.SetActive(false);
-			spawned.Remove(instance);
 			idle.Add(instance);
 		}
 	}

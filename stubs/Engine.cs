@@ -207,8 +207,8 @@ namespace UnityEngine
 		/// <summary>Removes every object but those kept across loads, then builds the level.</summary>
 		public static void LoadLevel(int index)
 		{
-			foreach (GameObject g in objects.ToArray())
-				if (!g.transform.root.gameObject.Kept) Kill(g);
+			foreach (GameObject g in Roots())
+				if (!g.Kept) Kill(g);
 			Physics.touching.Clear();
 			levels[index]();
 		}
@@ -216,7 +216,7 @@ namespace UnityEngine
 		/// <summary>A new start for a test: no objects, not even those kept across loads, time at zero, prefs and input cleared.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject g in objects.ToArray()) Kill(g);
+			foreach (GameObject g in Roots()) Kill(g);
 			routines.Clear(); invokes.Clear(); doomed.Clear(); loads.Clear(); Physics.touching.Clear();
 			Time.time = 0; hasQuit = false;
 			PlayerPrefs.DeleteAll();
@@ -282,6 +282,8 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in Live())
 				if (b.started && b.enabled && b.gameObject.activeInHierarchy && !b.destroyed) Call(b, method, null);
 		}
+
+		static GameObject[] Roots() => objects.Where(g => g.transform.parent is null).ToArray();
 
 		static void Kill(GameObject g)
 		{
