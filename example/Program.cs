@@ -168,7 +168,7 @@ public static class GameScene
 
 	static void BuildLevel(ButtonsCtrl buttons)
 	{
-		player = buttons.player = Obj("Barty", null, "Player", 0, 1);
+		player = buttons.player = controller.GetComponent<GameCtrl>().player = Obj("Barty", null, "Player", 0, 1);
 		player.AddComponent<Rigidbody>();
 		player.AddComponent<PlayerCtrl>();
 		player.AddComponent<BartyPowerUpCtrl>();

@@ -36,6 +36,10 @@ public class FlowTests
 		Assert.Equal("InGame", GoogleAnalytics.screens.Last());
 		Engine.Run(4);
 		Assert.Equal(TutState.bartying, Object.FindObjectOfType<TutorialCtrl>().tutState);
+		Scene.Press("GameOver", 0);
+		Assert.True(Mathf.RoundToInt(Scene.Ctrl.points) > 0);
+		Assert.Equal("Score : " + Mathf.RoundToInt(Scene.Ctrl.points), Scene.Label("Score"));
+		Assert.Equal((int)Scene.Ctrl.dist, PlayerPrefs.GetInt("OverallDistTravelled"));
 	}
 
 	[Fact]
