@@ -123,15 +123,21 @@ public class FlowTests
 	}
 
 	[Fact]
-	public void ResumeUnblocksInputAfterTheCountdown()
+	public void PauseStopsTheRunAndResumeUnblocksInputAfterTheCountdown()
 	{
 		Scene.Load(0);
-		Scene.Buttons.pauseContainer.SetActive(true);
-		Scene.Buttons.gameUIContainer.SetActive(false);
-		Scene.Ctrl.pauseSpeed = 0;
-		GameScene.player.GetComponent<Rigidbody>().velocity = Vector3.zero;
-		Object.FindObjectOfType<InputCtrl>().isBlocked = true;
+		Scene.Press("Pause");
+		Assert.Equal("Pause", Scene.Active);
+		Assert.Equal(0, Scene.Ctrl.pauseSpeed);
+		Assert.Equal(0, AudioListener.volume);
+		Assert.True(Object.FindObjectOfType<InputCtrl>().isBlocked);
+		Assert.Equal(Vector3.zero, GameScene.player.GetComponent<Rigidbody>().velocity);
+		Assert.Equal("Score : " + Mathf.RoundToInt(Scene.Ctrl.points), Scene.Label("ScorePause"));
+		Assert.True(Scene.Ctrl.points > 5);
+		Assert.Equal(Scene.Ctrl.goldCount.ToString(), Scene.Label("GoldPause"));
+		Assert.Equal(TextAnchor.LowerCenter, SA_Singleton<AndroidAdMobController>.instance.banners.Values.Single(b => b.IsVisible).anchor);
 		Scene.Press("Resume", 1);
+		Assert.Equal(1, AudioListener.volume);
 		Assert.Equal("", Scene.Active);
 		Assert.Equal(1, Scene.Ctrl.pauseSpeed);
 		Assert.False(Scene.Buttons.canClick);

@@ -539,6 +539,23 @@ public class ButtonsCtrl : MonoBehaviour
 		((UILabel)highScoreLabel.GetComponent(typeof(UILabel))).text = RuntimeServices.op_Addition("HighScore : ", HighScore);
 	}
 
+	public virtual void Pause()
+	{
+		if (canClick)
+		{
+			GameCtrl.pauseSpeed = 0;
+			AudioListener.volume = 0;
+			((InputCtrl)inputCtrl.GetComponent(typeof(InputCtrl))).isBlocked = true;
+			((Rigidbody)player.GetComponent(typeof(Rigidbody))).velocity = Vector3.zero;
+			gameUIContainer.SetActive(false);
+			pauseContainer.SetActive(true);
+			ContainerReset(pauseContainer);
+			((UILabel)scorePauseLabel.GetComponent(typeof(UILabel))).text = RuntimeServices.op_Addition("Score : ", Mathf.RoundToInt(GameCtrl.points));
+			((UILabel)goldPauseLabel.GetComponent(typeof(UILabel))).text = GameCtrl.goldCount.ToString();
+			adMobCtrl.SendMessage("B2Show");
+		}
+	}
+
 	public virtual IEnumerator Resume()
 	{
 		canClick = false;
