@@ -168,8 +168,8 @@ public static class GameScene
 
 	static void BuildLevel(ButtonsCtrl buttons)
 	{
-		player = buttons.player = controller.GetComponent<GameCtrl>().player = Obj("Barty", null, "Player", 0, 1);
-		player.AddComponent<Rigidbody>();
+		player = buttons.player = Obj("Barty", null, "Player", 0, 1);
+		controller.GetComponent<GameCtrl>().player = player.AddComponent<Rigidbody>();
 		player.AddComponent<PlayerCtrl>();
 		player.AddComponent<BartyPowerUpCtrl>();
 		Box(Obj("BartyBody", player, "Player", 0, 1), 1, 1);

@@ -12,12 +12,12 @@ public class GameCtrl : MonoBehaviour {
 	public float dist;
 	public bool rewardVideoCached;
 	public bool hasGetReward;
-	public GameObject player;
+	public Rigidbody player;
 	
 	// While a run goes, the distance grows by the player's forward movement, and the points with it, one a unit.
 	public void FixedUpdate() {
 		if (pauseSpeed == 1) {
-			float moved = ((Rigidbody)player.GetComponent(typeof(Rigidbody))).velocity.x * Time.fixedDeltaTime;
+			float moved = player.velocity.x * Time.fixedDeltaTime;
 			dist += moved;
 			points += moved;
 		}
