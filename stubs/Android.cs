@@ -67,6 +67,7 @@ public class AndroidAdMobController : EventDispatcher
 	public bool interstitialLoaded;
 	public int interstitialsShown;
 	public GADInAppResolution? lastResolution;
+	int lastBannerId;
 
 	public void Init(string adUnitId) => bannersUnitId = adUnitId;
 	public void SetInterstisialsUnitID(string adUnitId) => interstitialsUnitId = adUnitId;
@@ -77,7 +78,7 @@ public class AndroidAdMobController : EventDispatcher
 
 	public GoogleMobileAdBanner CreateAdBanner(TextAnchor anchor, GADBannerSize size)
 	{
-		var b = new GoogleMobileAdBanner { id = banners.Count + 1, anchor = anchor };
+		var b = new GoogleMobileAdBanner { id = ++lastBannerId, anchor = anchor };
 		banners[b.id] = b;
 		return b;
 	}

@@ -24,6 +24,8 @@ public class AdsBillingTests
 		Random.InitState(1);
 		Scene.Press("GameOver");
 		Assert.Equal("LowerCenter", Banners);
+		GameScene.adMob.SendMessage("CreateBannerLowerCenter");
+		Assert.Single(Ads.banners);
 		Scene.Press("Restart");
 		Assert.Empty(Ads.banners);
 
