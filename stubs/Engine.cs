@@ -128,6 +128,11 @@ namespace UnityEngine
 			return c;
 		}
 
+		public void StopAllCoroutines()
+		{
+			foreach (Coroutine c in Engine.routines) if (c.owner == this) c.done = true;
+		}
+
 		public void InvokeRepeating(string methodName, float time, float repeatRate) =>
 			Engine.invokes.Add(new Engine.Invoker { owner = this, method = methodName, next = Time.time + time, rate = repeatRate });
 	}

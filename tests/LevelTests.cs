@@ -189,7 +189,16 @@ public class LevelTests
 		Engine.Frame();
 		Assert.Equal(40, body.velocity.x, 1);
 		Assert.Equal(40, body.velocity.z, 1);
-		Engine.Run(4);
+		// A second throw, three seconds on, of the ball where it flies next frame.
+		Engine.Run(3);
+		Input.mousePosition = new Vector3(400 + 48 * (ball.transform.position.x + body.velocity.x * Time.fixedDeltaTime), 240, 0);
+		Input.mouseHeld = true;
+		Engine.Run(0.5f);
+		Input.mousePosition += new Vector3(48, 0, 0);
+		Input.mouseHeld = false;
+		Engine.Run(1);
+		Assert.NotEqual(Vector3.zero, ball.transform.position);
+		Engine.Run(3.1f);
 		Assert.Equal(Vector3.zero, ball.transform.position);
 		Assert.Equal(Vector3.zero, body.velocity);
 	}

@@ -17,6 +17,8 @@ public class testMouseDragVelocity : MonoBehaviour {
 	}
 	
 	public void OnMouseDown() {
+		// A new throw cancels the last one's pending return.
+		StopAllCoroutines();
 		startTime = Time.time; 
 		startPos = Input.mousePosition; 
 		startPos.z = transform.position.z - Camera.main.transform.position.z;
@@ -37,7 +39,7 @@ public class testMouseDragVelocity : MonoBehaviour {
 		rigidbody.velocity = Vector3.zero;
 		rigidbody.AddForce(velocity*factor);
 		
-		// The ball goes back to its start four seconds after each release.
+		// The ball goes back to its start four seconds after the last release.
 		StartCoroutine(ReturnBall());
 	}
 	
