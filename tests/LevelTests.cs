@@ -180,22 +180,23 @@ public class LevelTests
 		GameObject ball = Box(Obj("Ball"));
 		Rigidbody body = ball.AddComponent<Rigidbody>();
 		ball.AddComponent<testMouseDragVelocity>();
+		// Presses at screen x, drags one unit right in half a second and lets go.
+		void Throw(float x)
+		{
+			Input.mousePosition = new Vector3(x, 240, 0);
+			Input.mouseHeld = true;
+			Engine.Run(0.5f);
+			Input.mousePosition += new Vector3(48, 0, 0);
+			Input.mouseHeld = false;
+			Engine.Frame();
+		}
 		Engine.Frame();
-		Input.mousePosition = new Vector3(400, 240, 0);
-		Input.mouseHeld = true;
-		Engine.Run(0.5f);
-		Input.mousePosition = new Vector3(448, 240, 0);
-		Input.mouseHeld = false;
-		Engine.Frame();
+		Throw(400);
 		Assert.Equal(40, body.velocity.x, 1);
 		Assert.Equal(40, body.velocity.z, 1);
 		// A second throw, three seconds on, of the ball where it flies next frame.
 		Engine.Run(3);
-		Input.mousePosition = new Vector3(400 + 48 * (ball.transform.position.x + body.velocity.x * Time.fixedDeltaTime), 240, 0);
-		Input.mouseHeld = true;
-		Engine.Run(0.5f);
-		Input.mousePosition += new Vector3(48, 0, 0);
-		Input.mouseHeld = false;
+		Throw(400 + 48 * (ball.transform.position.x + body.velocity.x * Time.fixedDeltaTime));
 		Engine.Run(1);
 		Assert.NotEqual(Vector3.zero, ball.transform.position);
 		Engine.Run(3.1f);
