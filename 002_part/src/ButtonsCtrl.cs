@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 /// <summary>
 /// Drives every menu panel and run transition for the game scene; panels return to whichever
@@ -515,7 +514,7 @@ public class ButtonsCtrl : MonoBehaviour
 		{
 			HighScore = Score;
 			PlayerPrefs.SetInt("HighScore", HighScore);
-			googlePlayCtrl.SendMessage("displayFeedback", RuntimeServices.op_Addition("Congratulation! New High Score! ", Score));
+			googlePlayCtrl.SendMessage("displayFeedback", "Congratulation! New High Score! " + Score);
 		}
 		int currentGold;
 		currentGold = PlayerPrefs.GetInt("CurrentGold");
@@ -535,8 +534,8 @@ public class ButtonsCtrl : MonoBehaviour
 		PlayerPrefs.SetInt("BananaHitPirateInGame", AchievementCtrl.bananaHitPirateInGame);
 		PlayerPrefs.SetInt("TotalBananaHitPirateCount", BananaHitPirateCount + AchievementCtrl.bananaHitPirateInGame);
 		googlePlayCtrl.SendMessage("LeaderBoardSubmit");
-		((UILabel)scoreLabel.GetComponent(typeof(UILabel))).text = RuntimeServices.op_Addition("Score : ", Mathf.Round((float)Score));
-		((UILabel)highScoreLabel.GetComponent(typeof(UILabel))).text = RuntimeServices.op_Addition("HighScore : ", HighScore);
+		((UILabel)scoreLabel.GetComponent(typeof(UILabel))).text = "Score : " + Mathf.Round(Score);
+		((UILabel)highScoreLabel.GetComponent(typeof(UILabel))).text = "HighScore : " + HighScore;
 	}
 
 	public virtual void Pause()
@@ -550,7 +549,7 @@ public class ButtonsCtrl : MonoBehaviour
 			gameUIContainer.SetActive(false);
 			pauseContainer.SetActive(true);
 			ContainerReset(pauseContainer);
-			((UILabel)scorePauseLabel.GetComponent(typeof(UILabel))).text = RuntimeServices.op_Addition("Score : ", Mathf.RoundToInt(GameCtrl.points));
+			((UILabel)scorePauseLabel.GetComponent(typeof(UILabel))).text = "Score : " + Mathf.RoundToInt(GameCtrl.points);
 			((UILabel)goldPauseLabel.GetComponent(typeof(UILabel))).text = GameCtrl.goldCount.ToString();
 			adMobCtrl.SendMessage("B2Show");
 		}
