@@ -208,16 +208,11 @@ public class ButtonsCtrl : MonoBehaviour
 			audio.Stop();
 			audio.clip = gameBGM;
 			audio.Play();
-			Component[] mainMenuContainerComps;
 			// Menu buttons are disabled so taps on the sliding-out menu cannot reopen settings or
 			// shop mid-run.
-			mainMenuContainerComps = mainMenuContainer.GetComponentsInChildren(typeof(BoxCollider));
-			int mainMenuContainerTracker = 0;
-			Component[] tempVar_mainMenuContainerComps = mainMenuContainerComps;
-			int tempVar_mainMenuContainerTracker = ((System.Array)tempVar_mainMenuContainerComps).Length;
-			for (; mainMenuContainerTracker < tempVar_mainMenuContainerTracker; mainMenuContainerTracker++)
+			Component[] mainMenuContainerComps = mainMenuContainer.GetComponentsInChildren(typeof(BoxCollider));
+			foreach (BoxCollider mainMenuContainerComp in mainMenuContainerComps)
 			{
-				BoxCollider mainMenuContainerComp = (BoxCollider)tempVar_mainMenuContainerComps[mainMenuContainerTracker];
 				mainMenuContainerComp.enabled = false;
 			}
 		}
@@ -382,15 +377,12 @@ public class ButtonsCtrl : MonoBehaviour
 		reviveContainer.SetActive(true);
 		ContainerReset(reviveContainer);
 		lastContainerName = reviveContainer;
-		bool rewardVideoCached;
-		rewardVideoCached = GameCtrl.rewardVideoCached;
-		bool tempVar_hasGetReward;
-		tempVar_hasGetReward = GameCtrl.hasGetReward;
+		bool rewardVideoCached = GameCtrl.rewardVideoCached;
 		// The free revive is offered only when a reward video is ready and no reward has been
 		// claimed yet this run.
-		if (rewardVideoCached && !tempVar_hasGetReward)
+		if (rewardVideoCached && !GameCtrl.hasGetReward)
 		{
-			((Transform)reviveContainer.transform.FindChild("FreeReviveButton")).gameObject.SetActive(true);
+			reviveContainer.transform.FindChild("FreeReviveButton").gameObject.SetActive(true);
 		}
 		Debug.Log(rewardVideoCached);
 	}
@@ -401,9 +393,8 @@ public class ButtonsCtrl : MonoBehaviour
 		gameUIContainer.SetActive(false);
 		gameOverContainer.SetActive(true);
 		ContainerReset(gameOverContainer);
-		((AudioSource)transform.FindChild("BgGameOverSound").audio).Play();
-		int deathCount;
-		deathCount = PlayerPrefs.GetInt("deathCount");
+		transform.FindChild("BgGameOverSound").audio.Play();
+		int deathCount = PlayerPrefs.GetInt("deathCount");
 		// The rating prompt fires on the 4th, 11th, 31st, 51st and 101st game over, since the
 		// count is read before it is incremented.
 		if (deathCount == 3 || deathCount == 10 || deathCount == 30 || deathCount == 50 || deathCount == 100)
@@ -424,11 +415,10 @@ public class ButtonsCtrl : MonoBehaviour
 		{
 			Save();
 		}
-		float rand;
-		rand = UnityEngine.Random.Range((float)0, (float)1);
+		float rand = UnityEngine.Random.Range(0f, 1f);
 		// About 30% of game overs show the full-screen ad after 0.6 s; the rest show the B2
 		// banner.
-		if (!(rand <= 0.7f))
+		if (rand > 0.7f)
 		{
 			yield return new WaitForSeconds(0.6f);
 			adMobCtrl.SendMessage("ShowCBGameOver");
@@ -504,33 +494,26 @@ public class ButtonsCtrl : MonoBehaviour
 	public virtual void Save()
 	{
 		hasSaved = true;
-		int HighScore;
-		HighScore = PlayerPrefs.GetInt("HighScore");
-		int Score;
+		int HighScore = PlayerPrefs.GetInt("HighScore");
 		// Points are rounded to the nearest integer before comparing, so 99.5 counts as 100
 		// against the stored high score.
-		Score = Mathf.RoundToInt(GameCtrl.points);
+		int Score = Mathf.RoundToInt(GameCtrl.points);
 		if (Score > HighScore)
 		{
 			HighScore = Score;
 			PlayerPrefs.SetInt("HighScore", HighScore);
 			googlePlayCtrl.SendMessage("displayFeedback", "Congratulation! New High Score! " + Score);
 		}
-		int currentGold;
-		currentGold = PlayerPrefs.GetInt("CurrentGold");
+		int currentGold = PlayerPrefs.GetInt("CurrentGold");
 		PlayerPrefs.SetInt("CurrentGold", currentGold + GameCtrl.goldCount);
-		int GoldTaken;
-		GoldTaken = PlayerPrefs.GetInt("GoldTaken");
+		int GoldTaken = PlayerPrefs.GetInt("GoldTaken");
 		PlayerPrefs.SetInt("GoldTaken", GoldTaken + GameCtrl.goldCount);
-		int TotalDistance;
-		TotalDistance = PlayerPrefs.GetInt("OverallDistTravelled");
+		int TotalDistance = PlayerPrefs.GetInt("OverallDistTravelled");
 		PlayerPrefs.SetInt("OverallDistTravelled", (int)(TotalDistance + GameCtrl.dist));
-		int BananaEatenCount;
-		BananaEatenCount = PlayerPrefs.GetInt("TotalBananaEatenCount");
+		int BananaEatenCount = PlayerPrefs.GetInt("TotalBananaEatenCount");
 		PlayerPrefs.SetInt("BananaEatenInGame", AchievementCtrl.bananaEatenInGame);
 		PlayerPrefs.SetInt("TotalBananaEatenCount", BananaEatenCount + AchievementCtrl.bananaEatenInGame);
-		int BananaHitPirateCount;
-		BananaHitPirateCount = PlayerPrefs.GetInt("TotalBananaHitPirateCount");
+		int BananaHitPirateCount = PlayerPrefs.GetInt("TotalBananaHitPirateCount");
 		PlayerPrefs.SetInt("BananaHitPirateInGame", AchievementCtrl.bananaHitPirateInGame);
 		PlayerPrefs.SetInt("TotalBananaHitPirateCount", BananaHitPirateCount + AchievementCtrl.bananaHitPirateInGame);
 		googlePlayCtrl.SendMessage("LeaderBoardSubmit");

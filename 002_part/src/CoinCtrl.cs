@@ -52,8 +52,7 @@ public class CoinCtrl : MonoBehaviour
 	{
 		if (powerUpCtrl.isCoinMagnetOn)
 		{
-			float dist;
-			dist = Vector3.Distance(barty.transform.position, transform.position);
+			float dist = Vector3.Distance(barty.transform.position, transform.position);
 			if (dist < 10)
 			{
 				// Moves at 15 units per second, only within 10 units of the player.
@@ -75,11 +74,9 @@ public class CoinCtrl : MonoBehaviour
 		// A zero-second wait still defers the effects to the next frame.
 		yield return new WaitForSeconds(0);
 		GameCtrl.goldCount = GameCtrl.goldCount + 1;
-		GameObject newWordObj;
-		newWordObj = (GameObject)Instantiate(ptText);
+		GameObject newWordObj = (GameObject)Instantiate(ptText);
 		newWordObj.GetComponent<FlyingObjectCtrl>().Init(transform.position);
-		GameObject newObj;
-		newObj = (GameObject)Instantiate(coinFx);
+		GameObject newObj = (GameObject)Instantiate(coinFx);
 		newObj.transform.position = transform.position;
 	}
 
