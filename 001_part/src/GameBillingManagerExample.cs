@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 
 public class GameBillingManagerExample : MonoBehaviour {
@@ -57,9 +56,6 @@ public class GameBillingManagerExample : MonoBehaviour {
         SA_Singleton<AndroidInAppPurchaseManager>.instance.consume(SKU);
     }
 	
-
-	private static Dictionary<string, int> ci;
-	private static Dictionary<string, int> cj;
 
 	public static bool isInited {
 		get {
