@@ -12,14 +12,13 @@ public class SpawnConnector : MonoBehaviour {
 	
 	private float currentDist;
 	
-	private GameObject parentTag;
+	private GameObject rootObject;
 	
 	public void Start () {
 		// This needs an object tagged GameController that carries GameCtrl.
 		GameCtrller = GameObject.FindGameObjectWithTag("GameController");
         GameCtrl = (GameCtrl)GameCtrller.GetComponent("GameCtrl");
         
-        // This holds the topmost object of the hierarchy, not a tag.
-        parentTag = transform.root.gameObject;
+        rootObject = transform.root.gameObject;
 	}
 }
