@@ -20,8 +20,8 @@ public class ModularSpawnEnemiesCtrl : MonoBehaviour {
         
         // The integer Range leaves out the max, so the index is 0 to Length-1; an empty array
         // throws.
-        float spawnEnemy = Random.Range(0,enemy.Length);
-        Instantiate(enemy[(int)spawnEnemy], new Vector3(transform.position.x,newY,transform.position.z), Quaternion.identity);
+        int spawnEnemy = Random.Range(0,enemy.Length);
+        Instantiate(enemy[spawnEnemy], new Vector3(transform.position.x,newY,transform.position.z), Quaternion.identity);
         }
 	}
 }

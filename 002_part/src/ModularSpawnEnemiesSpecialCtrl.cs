@@ -21,8 +21,8 @@ public class ModularSpawnEnemiesSpecialCtrl : MonoBehaviour {
         float distance = hit.distance;
         newY = transform.position.y - distance;
         
-        float spawnEnemy = Random.Range(0,enemy.Length);
-        Instantiate(enemy[(int)spawnEnemy], new Vector3(transform.position.x,newY,transform.position.z), Quaternion.identity);
+        int spawnEnemy = Random.Range(0,enemy.Length);
+        Instantiate(enemy[spawnEnemy], new Vector3(transform.position.x,newY,transform.position.z), Quaternion.identity);
         }
 	}
 }
