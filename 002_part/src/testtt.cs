@@ -10,10 +10,10 @@ public class testtt : MonoBehaviour {
 	}
 	public void SpawnEle() {
 		// Both spawns draw from the Enemies pool at x 20; the back variant sits at z 52.
-		Transform elEnt = PathologicalGames.PoolManager.Pools["Enemies"].Spawn(ele.transform, new Vector3(20,0,0), Quaternion.identity);
+		PathologicalGames.PoolManager.Pools["Enemies"].Spawn(ele.transform, new Vector3(20,0,0), Quaternion.identity);
 	}
 	
 	public void SpawnEleBack() {
-		Transform elEnt = PathologicalGames.PoolManager.Pools["Enemies"].Spawn(ele.transform, new Vector3(20,0,52), Quaternion.identity);
+		PathologicalGames.PoolManager.Pools["Enemies"].Spawn(ele.transform, new Vector3(20,0,52), Quaternion.identity);
 	}
 }
