@@ -22,8 +22,8 @@ public class testSwipe : MonoBehaviour {
                 	// Depth is the camera's distance to z = 0, so both points lie on that plane.
                 	Vector3 A = GetComponent<Camera>().ScreenToWorldPoint(new Vector3(fp.x,fp.y,-Camera.main.transform.position.z));
         			Vector3 B = GetComponent<Camera>().ScreenToWorldPoint(new Vector3(lp.x,lp.y,-Camera.main.transform.position.z));
-        			RaycastHit V;
-        		if (Physics.Linecast(A,B,out V) && V.collider.tag == "pirateAxe") {
+        			RaycastHit hit;
+        		if (Physics.Linecast(A,B,out hit) && hit.collider.tag == "pirateAxe") {
         			Debug.Log("left");
 				}
                 }
@@ -32,8 +32,8 @@ public class testSwipe : MonoBehaviour {
                 	// changed. It is checked only when the swipe is not downward.
                 	Vector3 A1 = GetComponent<Camera>().ScreenToWorldPoint(new Vector3(fp.x,fp.y,-Camera.main.transform.position.z));
         			Vector3 B1 = GetComponent<Camera>().ScreenToWorldPoint(new Vector3(lp.x,lp.y,-Camera.main.transform.position.z));
-        			RaycastHit V1;
-	        			if (Physics.Linecast(A1,B1,out V1) && V1.collider.tag == "elephant") {
+        			RaycastHit hit;
+	        			if (Physics.Linecast(A1,B1,out hit) && hit.collider.tag == "elephant") {
         					Debug.Log("right");
 						}
                 }
