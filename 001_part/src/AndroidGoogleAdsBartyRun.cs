@@ -189,7 +189,7 @@ public class AndroidGoogleAdsBartyRun : MonoBehaviour
 		// The int overload excludes the upper bound, so i is 0 to 99 and i > 50 holds for 51 to
 		// 99, which is 49 in 100.
 		int i = Random.Range(0, 100);
-		if(i > 50f) {
+		if(i > 50) {
 			if(noAds != 1 ) {
 				ShowInterstitialAd();
 			}
