@@ -35,9 +35,9 @@ public static class GameScene
 		return g;
 	}
 
-	static UILabel Label(string name, GameObject parent)
+	static GameObject Label(string name, GameObject parent)
 	{
-		return Obj(name, parent).AddComponent<UILabel>();
+		return Obj(name, parent).AddComponent<UILabel>().gameObject;
 	}
 
 	static GameObject Fade(string name, string call)
@@ -76,18 +76,18 @@ public static class GameScene
 		buttons.settingContainer = Panel("Settings");
 		buttons.creditsContainer = Panel("Credits");
 		buttons.pauseContainer = Panel("Pause");
-		buttons.scorePauseLabel = Label("ScorePause", buttons.pauseContainer).gameObject;
-		buttons.goldPauseLabel = Label("GoldPause", buttons.pauseContainer).gameObject;
-		buttons.pauseLabel = Label("PauseLabel", buttons.pauseContainer).gameObject;
+		buttons.scorePauseLabel = Label("ScorePause", buttons.pauseContainer);
+		buttons.goldPauseLabel = Label("GoldPause", buttons.pauseContainer);
+		buttons.pauseLabel = Label("PauseLabel", buttons.pauseContainer);
 		buttons.gameOverContainer = Panel("GameOver");
-		buttons.scoreLabel = Label("Score", buttons.gameOverContainer).gameObject;
-		buttons.highScoreLabel = Label("HighScore", buttons.gameOverContainer).gameObject;
+		buttons.scoreLabel = Label("Score", buttons.gameOverContainer);
+		buttons.highScoreLabel = Label("HighScore", buttons.gameOverContainer);
 		buttons.reviveContainer = Panel("Revive");
 		Obj("FreeReviveButton", buttons.reviveContainer).SetActive(false);
 		buttons.noMoneyContainer = Panel("NoMoney");
 		shop = buttons.shopContainer = Panel("Shop");
-		buttons.currentGoldLabel = Label("CurrentGold", shop).gameObject;
-		buttons.currentGemLabel = Label("CurrentGem", shop).gameObject;
+		buttons.currentGoldLabel = Label("CurrentGold", shop);
+		buttons.currentGemLabel = Label("CurrentGem", shop);
 		buttons.loadingFadeIn = Fade("LoadingFadeIn", "CanLoadScreen");
 		buttons.playLoadingFadeIn = Fade("PlayLoadingFadeIn", "CanLoadPlayScreen");
 		buttons.menuBGM = new AudioClip("menuBGM");
